@@ -1,4 +1,4 @@
-// Reads with OCCT's own XCAF readers from the npm package occt-import-js, run by Node.
+// Reads with OCCT's XCAF readers from the npm package occt-import-js, run by Node.
 using System.Diagnostics;
 using System.Linq;
 using System.Text.Json;
@@ -11,7 +11,7 @@ namespace Trio.OCCTWrapper
         private const string Script = @"const [r, f] = process.argv.slice(1), v = (a, i) => ({ x: a[i], y: a[i + 1], z: a[i + 2] });
 require('occt-import-js')().then(o => {
   const t = o[r](require('fs').readFileSync(f), null);
-  if (t.success) console.log(JSON.stringify(t.meshes.map(({ name, color: c, attributes: { position: { array: p }, normal: { array: n } }, index }) => ({
+  if (t.success) console.log(JSON.stringify(t.meshes.map(({ name, brep_faces: [b], color: c = b.color, attributes: { position: { array: p }, normal: { array: n } }, index }) => ({
     name, color: c ? { r: c[0], g: c[1], b: c[2], a: 1 } : null, indices: index.array, transform: { M11: 1, M22: 1, M33: 1 },
     vertices: Array.from({ length: p.length / 3 }, (_, i) => ({ pos: v(p, 3 * i), normal: v(n, 3 * i) }))
   }))));
