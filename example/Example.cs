@@ -1,5 +1,5 @@
-#:project ../001_PluginLibrary
-#:project ../002_TrioOCCTWrapper
+#:project ../PluginLibrary
+#:project ../Trio.OCCTWrapper
 #:property PublishAot=false
 using PluginLibrary;
 using Trio.OCCTWrapper;
