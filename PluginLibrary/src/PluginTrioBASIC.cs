@@ -12,10 +12,10 @@ namespace PluginLibrary
         {
         }
 
-        public override int Plugin_Create(string PluginName, PluginManagerInfo __unnamed001, out PluginInfo __unnamed002)
+        public override int Plugin_Create(string PluginName, PluginManagerInfo managerInfo, out PluginInfo pluginInfo)
         {
             int num = -1;
-            if (base.Plugin_Create(PluginName, __unnamed001, out __unnamed002) >= 0)
+            if (base.Plugin_Create(PluginName, managerInfo, out pluginInfo) >= 0)
             {
                 // Bitwise complement turns -1 into 0, so success is returned as 0; any negative
                 // base result leaves -1.
@@ -48,9 +48,9 @@ namespace PluginLibrary
             }
         }
 
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 ReleaseResources();
             }
@@ -58,7 +58,7 @@ namespace PluginLibrary
 
         public sealed override void Dispose()
         {
-            Dispose(A_0: true);
+            Dispose(disposing: true);
             System.GC.SuppressFinalize(this);
         }
     }
