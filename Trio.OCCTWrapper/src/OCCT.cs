@@ -73,12 +73,12 @@ namespace Trio.OCCTWrapper
     {
         public static void ReadSTEP_XCAF(string fileName, IProgressAndCancelContext context, ProcessFaceDelegate action)
         {
-            Module1.OCCTWrapper_ReadSTEP_XCAF(fileName, context, action);
+            Importer.OCCTWrapper_ReadSTEP_XCAF(fileName, context, action);
         }
 
         public static void ReadIGES_XCAF(string fileName, IProgressAndCancelContext context, ProcessFaceDelegate action)
         {
-            Module1.OCCTWrapper_ReadIGES_XCAF(fileName, context, action);
+            Importer.OCCTWrapper_ReadIGES_XCAF(fileName, context, action);
         }
     }
 }

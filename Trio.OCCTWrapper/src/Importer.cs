@@ -5,7 +5,7 @@ using System.Text.Json;
 
 namespace Trio.OCCTWrapper
 {
-    internal static class Module1
+    internal static class Importer
     {
         // One JSON line of OCCTFace; points come placed.
         private const string Script = @"const [r, f] = process.argv.slice(1), v = (a, i) => ({ x: a[i], y: a[i + 1], z: a[i + 2] });
